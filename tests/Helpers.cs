@@ -18,14 +18,14 @@ static class Helpers
     }
 
     /// <summary>
-    /// Runs a program's Main, throwing what it throws.
+    /// Runs a program's Main, returning what it returns and throwing what it throws.
     /// </summary>
-    public static void RunMain(string assembly, params string[] args)
+    public static object RunMain(string assembly, params string[] args)
     {
         MethodInfo main = Assembly.Load(assembly).EntryPoint;
         try
         {
-            main.Invoke(null, main.GetParameters().Length == 0 ? null : new object[] { args });
+            return main.Invoke(null, main.GetParameters().Length == 0 ? null : new object[] { args });
         }
         catch (TargetInvocationException ex)
         {
