@@ -135,7 +135,7 @@ partial class ControlPanel
         // 
         this.btnRetryBads.Location = new System.Drawing.Point(443, 122);
         this.btnRetryBads.Name = "btnRetryBads";
-        this.btnRetryBads.Size = new System.Drawing.Size(75, 21);
+        this.btnRetryBads.Size = new System.Drawing.Size(75, 24);
         this.btnRetryBads.TabIndex = 7;
         this.btnRetryBads.Text = "Retry Bads";
         this.btnRetryBads.UseVisualStyleBackColor = true;
@@ -145,7 +145,7 @@ partial class ControlPanel
         // 
         this.btnTest.Location = new System.Drawing.Point(443, 12);
         this.btnTest.Name = "btnTest";
-        this.btnTest.Size = new System.Drawing.Size(75, 20);
+        this.btnTest.Size = new System.Drawing.Size(75, 24);
         this.btnTest.TabIndex = 1;
         this.btnTest.Text = "Test";
         this.btnTest.UseVisualStyleBackColor = true;
@@ -278,7 +278,7 @@ partial class ControlPanel
         // 
         this.btnBrowse.Location = new System.Drawing.Point(443, 42);
         this.btnBrowse.Name = "btnBrowse";
-        this.btnBrowse.Size = new System.Drawing.Size(75, 20);
+        this.btnBrowse.Size = new System.Drawing.Size(75, 24);
         this.btnBrowse.TabIndex = 3;
         this.btnBrowse.Text = "Browse";
         this.btnBrowse.UseVisualStyleBackColor = true;

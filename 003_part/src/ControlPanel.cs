@@ -9,7 +9,6 @@ using System.Threading;
 using MailBee;
 using MailBee.SmtpMail;
 using MailBee.Security;
-using MailBee.Pop3Mail;
 using MailBee.Queue;
 
 public partial class ControlPanel : Form
@@ -884,8 +883,12 @@ public partial class ControlPanel : Form
     {
         if (File.Exists(tbActualLogFilePath.Text))
         {
-            // Opens the file with the application associated with its extension.
-            Process.Start(tbActualLogFilePath.Text);
+            // Opens the file with the application associated with its extension. Mono does not
+            // hand a document to the desktop, so there xdg-open is asked for that application.
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start("xdg-open", "\"" + tbActualLogFilePath.Text + "\"");
+            else
+                Process.Start(tbActualLogFilePath.Text);
         }
         else
         {
