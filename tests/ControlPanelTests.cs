@@ -10,7 +10,6 @@ using Xunit;
 
 public class ControlPanelTests
 {
-    private static readonly string SettingsPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "app.config");
 
     private static T Field<T>(ControlPanel form, string name)
     {
@@ -28,7 +27,7 @@ public class ControlPanelTests
             Config config = new Config();
             config.Queue.RootFolder = root.Path;
             config.Queue.SmtpServers.Add(new SmtpServer("old.example", 25, 0));
-            config.Save(SettingsPath);
+            config.Save(Helpers.SettingsPath);
             // The form saves app.config in the current folder, as when it is started from its own.
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             Helpers.InstallKey(true);
@@ -54,7 +53,7 @@ public class ControlPanelTests
                     Assert.True((bool)typeof(ControlPanel).GetMethod("SaveDataToConfig", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null));
                 }
 
-                Config saved = Config.Load(SettingsPath);
+                Config saved = Config.Load(Helpers.SettingsPath);
                 Assert.Equal("", saved.LicenseKey);
                 Assert.Equal(-1, saved.MaxThreadCount);
                 Assert.Equal(root.Path, saved.Queue.RootFolder);
@@ -67,7 +66,7 @@ public class ControlPanelTests
             finally
             {
                 Helpers.InstallKey(false);
-                File.Delete(SettingsPath);
+                File.Delete(Helpers.SettingsPath);
             }
         }
     }

@@ -10,6 +10,11 @@ using Xunit;
 static class Helpers
 {
     /// <summary>
+    /// The settings file that the service and the Control Panel read from the program's own folder.
+    /// </summary>
+    public static readonly string SettingsPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "app.config");
+
+    /// <summary>
     /// Sets the stand-in's "a key is installed on this machine" flag, as only a test may.
     /// </summary>
     public static void InstallKey(bool installed)

@@ -8,7 +8,6 @@ using Xunit;
 
 public class QueueTests : IDisposable
 {
-    private static readonly string SettingsPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "app.config");
     private readonly TempFolder root = new TempFolder();
     private readonly TestSmtpServer server = new TestSmtpServer();
     private readonly Config config = new Config();
@@ -23,7 +22,7 @@ public class QueueTests : IDisposable
     public void Dispose()
     {
         Helpers.InstallKey(false);
-        File.Delete(SettingsPath);
+        File.Delete(Helpers.SettingsPath);
         server.Dispose();
         root.Dispose();
     }
@@ -33,7 +32,7 @@ public class QueueTests : IDisposable
     /// </summary>
     private QueueRunner Runner()
     {
-        config.Save(SettingsPath);
+        config.Save(Helpers.SettingsPath);
         QueueRunner runner = new QueueRunner(true);
         runner.CreateDirectoryStructure();
         return runner;
@@ -56,7 +55,7 @@ public class QueueTests : IDisposable
     [Fact]
     public void ServiceSendsADroppedFileWithItsEnvelope()
     {
-        config.Save(SettingsPath);
+        config.Save(Helpers.SettingsPath);
         string file = Drop("a.eml");
         using (MessageQueue service = new MessageQueue())
         {
