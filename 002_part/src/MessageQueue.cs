@@ -150,7 +150,13 @@ public class MessageQueue : ServiceBase
                         return 5;
                     }
 
-                    svc.WaitForStatus(ServiceControllerStatus.StartPending);
+                    // Timed: the service may pass StartPending before it is seen, and the loop below
+                    // waits for the end state.
+                    try
+                    {
+                        svc.WaitForStatus(ServiceControllerStatus.StartPending, TimeSpan.FromSeconds(5.0));
+                    }
+                    catch (System.ServiceProcess.TimeoutException) { }
 
                     TimeSpan yield = TimeSpan.FromSeconds(5.0);
                     // Waits in 5-second slices until the service is Running or falls back to
