@@ -62,6 +62,19 @@ public class ControlPanelTests
                     new object[] { server.Name, server.Port, server.SslMode, server.AuthMethods, server.AccountName, server.Password, server.MaxSendPerSessionCount, server.SmtpOptions });
                 Assert.True(saved.Logging.Enabled);
                 Assert.Equal("queue-{yyyy}.log", saved.Logging.Filename);
+
+                // An integrated Windows method saves no user name, so a reload selects it again.
+                using (ControlPanel form = new ControlPanel())
+                {
+                    form.Show();
+                    Field<ComboBox>(form, "comboAuth").SelectedIndex = 6;
+                    Assert.True((bool)typeof(ControlPanel).GetMethod("SaveDataToConfig", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null));
+                }
+                using (ControlPanel form = new ControlPanel())
+                {
+                    form.Show();
+                    Assert.Equal(6, Field<ComboBox>(form, "comboAuth").SelectedIndex);
+                }
             }
             finally
             {

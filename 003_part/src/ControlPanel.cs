@@ -599,7 +599,8 @@ public partial class ControlPanel : Form
             smtpServer.Port = int.Parse(tbPort.Text);
             smtpServer.SslMode = GetSslEnumValueByComboIndex(comboSsl.SelectedIndex);
             smtpServer.AuthMethods = GetAuthEnumValueByComboIndex(comboAuth.SelectedIndex);
-            smtpServer.AccountName = tbUserName.Text;
+            // An integrated Windows method keeps no user name, which is how a reload tells it apart.
+            smtpServer.AccountName = (comboAuth.SelectedIndex == AuthComboIndexIwaNtlm || comboAuth.SelectedIndex == AuthComboIndexIwaGssApi) ? string.Empty : tbUserName.Text;
             smtpServer.Password = tbPassword.Text;
 
             smtpServer.MaxConnectionCount = int.Parse(tbMaxSimultConnections.Text);
@@ -686,7 +687,7 @@ public partial class ControlPanel : Form
         switch (status)
         {
             case ServiceStatus.NotInstalled:
-                lServiceStatus.Text = "Error";
+                lServiceStatus.Text = "Stopped";
                 break;
 
             case ServiceStatus.Started:
@@ -761,7 +762,7 @@ public partial class ControlPanel : Form
 
                 case 5:
                     ShowError("The service failed to start. See Event Viewer / Application for more details.");
-                    lServiceStatus.Text = "Started";
+                    lServiceStatus.Text = "Stopped";
                     break;
 
                 default:
@@ -875,7 +876,9 @@ public partial class ControlPanel : Form
         {
             timerTickCount = 0;
 
-            InitFileSystemWatch(false);
+            // While the root has unsaved edits the labels keep their placeholders.
+            if (!_queueRootChanged)
+                InitFileSystemWatch(false);
         }
     }
 
