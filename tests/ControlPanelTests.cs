@@ -16,6 +16,11 @@ public class ControlPanelTests
         return (T)typeof(ControlPanel).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
     }
 
+    private static bool Save(ControlPanel form)
+    {
+        return (bool)typeof(ControlPanel).GetMethod("SaveDataToConfig", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+    }
+
     [Fact]
     public void SaveWritesTheEditedSettings()
     {
@@ -50,7 +55,7 @@ public class ControlPanelTests
                     Field<CheckBox>(form, "cbEnableLogging").Checked = true;
                     Field<TextBox>(form, "tbLogFilename").Text = "queue-{yyyy}.log";
 
-                    Assert.True((bool)typeof(ControlPanel).GetMethod("SaveDataToConfig", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null));
+                    Assert.True(Save(form));
                 }
 
                 Config saved = Config.Load(Helpers.SettingsPath);
@@ -68,7 +73,7 @@ public class ControlPanelTests
                 {
                     form.Show();
                     Field<ComboBox>(form, "comboAuth").SelectedIndex = 6;
-                    Assert.True((bool)typeof(ControlPanel).GetMethod("SaveDataToConfig", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null));
+                    Assert.True(Save(form));
                 }
                 using (ControlPanel form = new ControlPanel())
                 {
