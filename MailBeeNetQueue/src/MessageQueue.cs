@@ -49,7 +49,7 @@ public class MessageQueue : ServiceBase
             if (args.Length > 1)
                 csidl = args[1];
             
-            AssemblyInstaller sri = new AssemblyInstaller(Assembly.GetExecutingAssembly().Location, new string[] { });
+            AssemblyInstaller installer = new AssemblyInstaller(Assembly.GetExecutingAssembly().Location, new string[] { });
             if (cmd.StartsWith("-i") || cmd.StartsWith("-r"))
             {
                 bool serviceNotInstalled = false;
@@ -57,8 +57,7 @@ public class MessageQueue : ServiceBase
                 // if we need to remove service first
                 if (cmd.StartsWith("-r"))
                 {
-                    ServiceController svc = null;
-                    svc = new ServiceController(ServiceRunner.ServiceName);
+                    ServiceController svc = new ServiceController(ServiceRunner.ServiceName);
                     ServiceControllerStatus status = ServiceControllerStatus.Stopped;
                     try
                     {
@@ -87,12 +86,11 @@ public class MessageQueue : ServiceBase
                     try
                     {
                         // try to install service
-                        sri.Install(new System.Collections.Hashtable());
+                        installer.Install(new System.Collections.Hashtable());
                     }
                     catch (System.ComponentModel.Win32Exception ex)
                     {
-                        ServiceController svc = null;
-                        svc = new ServiceController(ServiceRunner.ServiceName);
+                        ServiceController svc = new ServiceController(ServiceRunner.ServiceName);
 
                         ServiceControllerStatus status;
                         try
@@ -190,8 +188,7 @@ public class MessageQueue : ServiceBase
             }
             else if (cmd.StartsWith("-u"))
             {
-                ServiceController svc = null;
-                svc = new ServiceController(ServiceRunner.ServiceName);
+                ServiceController svc = new ServiceController(ServiceRunner.ServiceName);
                 ServiceControllerStatus status;
                 try
                 {
@@ -209,7 +206,7 @@ public class MessageQueue : ServiceBase
                     svc.Close();
                 }
 
-                sri.Uninstall(null);
+                installer.Uninstall(null);
                 return 0;
             }
             else if (cmd.StartsWith("-s"))
@@ -277,9 +274,9 @@ public class MessageQueue : ServiceBase
 
         stopped = false;
         timer1 = new System.Threading.Timer(new System.Threading.TimerCallback(timer1_Elapsed));
-        // Due in 1 ms with period -1: a single early tick, so the first queue check runs right
+        // Due in 1 ms with no period: a single early tick, so the first queue check runs right
         // after start and later ticks come only from the callback.
-        timer1.Change(1, -1);
+        timer1.Change(1, Timeout.Infinite);
     }
 
     private void DebugRun()
@@ -294,7 +291,7 @@ public class MessageQueue : ServiceBase
     protected override void OnContinue()
     {
         stopped = false;
-        timer1.Change(1, -1);
+        timer1.Change(1, Timeout.Infinite);
     }
 
     /// <summary>
