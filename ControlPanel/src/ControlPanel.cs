@@ -190,7 +190,7 @@ public partial class ControlPanel : Form
                 return AuthComboIndexGssApi;
 
             default:
-                return 0;
+                return AuthComboIndexAnonym;
         }
     }
 
@@ -325,7 +325,7 @@ public partial class ControlPanel : Form
     {
         try
         {
-            pickupFileCount = _qr.GetPickupCount(); ;
+            pickupFileCount = _qr.GetPickupCount();
             fswPickup.Path = _qr.ServiceConfig.Queue.GetPickupFolderPath();
         }
         catch (IOException ex)
@@ -337,7 +337,7 @@ public partial class ControlPanel : Form
 
         try
         {
-            badFileCount = _qr.GetBadCount(); ;
+            badFileCount = _qr.GetBadCount();
             fswBad.Path = _qr.ServiceConfig.Queue.GetBadFolderPath();
         }
         catch (IOException ex)
@@ -364,8 +364,7 @@ public partial class ControlPanel : Form
     {
         // A new runner is created on every load and replaces the previous one.
         _qr = new QueueRunner(false);
-        QueueRunner qr = _qr;
-        Config cfg = qr.ServiceConfig;
+        Config cfg = _qr.ServiceConfig;
 
         if (string.IsNullOrEmpty(cfg.LicenseKey))
         {
@@ -415,7 +414,7 @@ public partial class ControlPanel : Form
             tbPause.Text = smtpServer.PauseInterval.ToString();
 
             // Tests only the NoChunking bit, and other option bits do not affect the checkbox.
-            cbDisableChunking.Checked = (((int)smtpServer.SmtpOptions & (int)ExtendedSmtpOptions.NoChunking) > 0);
+            cbDisableChunking.Checked = ((smtpServer.SmtpOptions & ExtendedSmtpOptions.NoChunking) > 0);
         }
 
         cbEnableLogging.Checked = cfg.Logging.Enabled;
@@ -517,7 +516,7 @@ public partial class ControlPanel : Form
             // An unselected combo falls back to index 0 (No SSL, Anonymous), so the mapping
             // helpers and the user name check see a valid index.
             if (comboAuth.SelectedIndex < 0)
-                comboAuth.SelectedIndex = 0;
+                comboAuth.SelectedIndex = AuthComboIndexAnonym;
 
             if (comboSsl.SelectedIndex < 0)
                 comboSsl.SelectedIndex = 0;
