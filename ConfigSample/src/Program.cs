@@ -56,8 +56,8 @@ In the end, it restores the original app.config into the same state as it had be
         config.Queue.SmtpServers.Add(queueServer1);
         config.Queue.SmtpServers.Add(queueServer2);
 
-        foreach (MailBee.DnsMX.DnsServer dnsServer1 in config.Queue.DnsServers)
-            dnsServer1.Priority = 2;
+        foreach (MailBee.DnsMX.DnsServer dnsServer in config.Queue.DnsServers)
+            dnsServer.Priority = 2;
 
         Console.WriteLine("Will save config");
         config.Save(configPath);
